@@ -71,9 +71,11 @@ namespace BayiSubdService
             string fife = Assembly.GetExecutingAssembly().Location;
             FileInfo info = new FileInfo(fife);
             string path = info.DirectoryName;
-            // The program is expected one folder above the service's "Service" subfolder; this
-            // removes every "\Service" in the path, not only the last one.
-            path = path.Replace(@"\Service", "");
+            // The program is expected one folder above the service's "Service" subfolder.
+            if (info.Directory.Name == "Service")
+            {
+                path = info.Directory.Parent.FullName;
+            }
             bool bRunning = false;
 
             Process[] processes = Process.GetProcesses();
@@ -87,7 +89,7 @@ namespace BayiSubdService
             if (bRunning == false)
             {
                 Process p = new Process();
-                p.StartInfo.FileName = @path + @"\BayiSubD Projesi Migration.exe";
+                p.StartInfo.FileName = Path.Combine(path, "BayiSubD Projesi Migration.exe");
                 p.Start();
             }
         }
