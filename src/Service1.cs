@@ -88,9 +88,11 @@ namespace BayiSubdService
             }
             if (bRunning == false)
             {
-                Process p = new Process();
-                p.StartInfo.FileName = Path.Combine(path, "BayiSubD Projesi Migration.exe");
-                p.Start();
+                using (Process p = new Process())
+                {
+                    p.StartInfo.FileName = Path.Combine(path, "BayiSubD Projesi Migration.exe");
+                    p.Start();
+                }
             }
         }
     }
