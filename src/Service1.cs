@@ -68,8 +68,8 @@ namespace BayiSubdService
 
         private static void ProgramKapaliysaYenidenAc()
         {
-            string fife = Assembly.GetExecutingAssembly().Location;
-            FileInfo info = new FileInfo(fife);
+            string location = Assembly.GetExecutingAssembly().Location;
+            FileInfo info = new FileInfo(location);
             string path = info.DirectoryName;
             // The program is expected one folder above the service's "Service" subfolder.
             if (info.Directory.Name == "Service")
